@@ -1,0 +1,25 @@
+using TALLENEX.Shared.Geometry;
+using Vector3 = TALLENEX.Shared.Geometry.Vector3;
+using Vector2 = TALLENEX.Shared.Geometry.Vector2;
+
+namespace TALLENEX.DSTV
+{
+	/// <summary>
+	/// Round hole described by a centre and a radius; slotted holes give one cell per end.
+	/// </summary>
+	public class Cell
+	{
+		
+		public Vector2 Centre { get; set; }
+
+		public double Radius { get; set; }
+
+
+
+		public Cell(Vector2 centre, double radius)
+		{
+			Centre = centre;
+			Radius = radius;
+		}
+	}
+}
