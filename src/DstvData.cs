@@ -1,4 +1,4 @@
-using AC.StruCam;
+using TALLENEX.StruCam;
 using System;
 using System.Collections.Generic;
 using System.IO;
