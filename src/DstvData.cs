@@ -159,11 +159,10 @@ namespace TALLENEX.DSTV
 
             try
             {
-                // Creates the target folder when it is missing. Path.GetDirectoryName returns an
-                // empty string for a bare file name, and Directory.Exists is false for an empty
-                // string.
+                // Creates the target folder when the name has one and it is missing; a bare file
+                // name gives an empty folder name and is written to the current folder.
                 var dirName = Path.GetDirectoryName(outputFileName);
-                if (!Directory.Exists(dirName))
+                if (!string.IsNullOrEmpty(dirName) && !Directory.Exists(dirName))
                     Directory.CreateDirectory(dirName);
                 // The StreamWriter uses UTF-8 and overwrites any file that already exists.
                 streamOutputFile = new StreamWriter(outputFileName);
@@ -899,9 +898,9 @@ namespace TALLENEX.DSTV
             contour.ContourPoints.Add(thirdPoint);
             var fourthPoint = new DstvContourPoint { X = length, Y = 0.0, Face = face };
             contour.ContourPoints.Add(fourthPoint);
-            // The same start-point instance is added again to close the contour. Changing one
-            // entry therefore changes both.
-            contour.ContourPoints.Add(startPoint);
+            // A point of its own closes the contour on the start, so Translate and
+            // RotateAboutAPoint move each point once.
+            contour.ContourPoints.Add(new DstvContourPoint { X = 0.0, Y = 0.0, Face = face });
             return contour;
         }
 
