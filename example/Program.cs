@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using TALLENEX.DSTV;
 using TALLENEX.DSTV.LengthSettings;
 using TALLENEX.StruCam;
 

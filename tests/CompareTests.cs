@@ -1,4 +1,3 @@
-using TALLENEX.DSTV;
 using TALLENEX.StruCam;
 using Xunit;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using TALLENEX.DSTV;
 using TALLENEX.StruCam;
 using Xunit;
 

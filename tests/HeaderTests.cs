@@ -1,5 +1,4 @@
 using System;
-using TALLENEX.DSTV;
 using Xunit;
 
 namespace TALLENEX.DSTV.Tests

@@ -5,7 +5,6 @@ namespace TALLENEX.Shared.Geometry
     /// <summary>
     /// A point or offset in the plane.
     /// </summary>
-    [Serializable]
     public class Vector2
     {
         public Vector2(double x, double y)
