@@ -26,7 +26,7 @@ namespace TALLENEX.StruCam
                 return false;
             }
 
-            // distance from the middle of the chord to the centre, along the chord's right normal
+            // the centre lies this many chord lengths from the chord's middle, along its right normal
             double offset = Math.Sign(radius) * Math.Sqrt(radius * radius - chord * chord / 4) / chord;
             xCentre = x1 + xDif / 2 + offset * yDif;
             yCentre = y1 + yDif / 2 - offset * xDif;
