@@ -551,7 +551,7 @@ namespace TALLENEX.DSTV
                     bAreEqual = false;
                     foreach (var item in onlyInFirstExternalContours)
                     {
-                        Console.WriteLine("TODO Change here");
+                        PrintContour(item);
                     }
                 }
                 var onlyInSecondExternalContours = otherDstvAKBlock.ExternalContours.Except(ExternalContours, new ContourComparer());
@@ -562,7 +562,7 @@ namespace TALLENEX.DSTV
                     bAreEqual = false;
                     foreach (var item in onlyInSecondExternalContours)
                     {
-                        Console.WriteLine("TODO Change here");
+                        PrintContour(item);
                     }
                 }
             }
@@ -584,7 +584,7 @@ namespace TALLENEX.DSTV
                     bAreEqual = false;
                     foreach (var item in onlyInFirstInternalContours)
                     {
-                        Console.WriteLine("TODO Add comment");
+                        PrintContour(item);
                     }
                 }
                 var onlyInSecondInternalContours = otherDstvAKBlock.InternalContours.Except(InternalContours, new ContourComparer());
@@ -595,7 +595,7 @@ namespace TALLENEX.DSTV
                     bAreEqual = false;
                     foreach (var item in onlyInSecondInternalContours)
                     {
-                        Console.WriteLine("TODO Add comment");
+                        PrintContour(item);
                     }
                 }
             }
@@ -635,7 +635,7 @@ namespace TALLENEX.DSTV
                     bAreEqual = false;
                     foreach (var item in onlyInFirstMarkContours)
                     {
-                        Console.WriteLine("The following lines are in names1.txt but not names2.txt");
+                        PrintMarkContour(item);
                     }
                 }
                 var onlyInSecondMarkContours = otherDstv.MarkContours.Except(MarkContours, new KoComparer());
@@ -646,11 +646,37 @@ namespace TALLENEX.DSTV
                     bAreEqual = false;
                     foreach (var item in onlyInSecondMarkContours)
                     {
-                        Console.WriteLine("The following lines are in names1.txt but not names2.txt");
+                        PrintMarkContour(item);
                     }
                 }
             }
             return bAreEqual;
+        }
+
+        /// <summary>   Prints a contour's face, then each point in the compare methods' wording.</summary>
+        ///
+        /// <param name="contour">  The contour. </param>
+
+        private static void PrintContour(DstvContour contour)
+        {
+            Console.WriteLine("Face " + contour.Face.ToString());
+            foreach (var point in contour.ContourPoints)
+            {
+                Console.WriteLine("X Value " + point.X.ToString() + "  Y Value  " + point.Y.ToString() + "  Radius " + point.Radius.ToString());
+            }
+        }
+
+        /// <summary>   Prints a mark contour's face, then each scribe point in the compare methods' wording.</summary>
+        ///
+        /// <param name="markContour">  The mark contour. </param>
+
+        private static void PrintMarkContour(DstvScribeContour markContour)
+        {
+            Console.WriteLine("Face " + markContour.Face.ToString());
+            foreach (var point in markContour.MarkPoint)
+            {
+                Console.WriteLine("X Value " + point.X.ToString() + "  Y Value  " + point.Y.ToString() + "  Radius " + point.Radius.ToString());
+            }
         }
 
         /// <summary>   This does comparisions between the header sectioin of two messages.</summary>
