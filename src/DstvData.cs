@@ -54,37 +54,37 @@ namespace TALLENEX.DSTV
         public IList<DstvContour> ExternalContours
         {
             get { return mExternalContours; }
-            set { mExternalContours = value as List<DstvContour>; }
+            set { mExternalContours = value as List<DstvContour> ?? value?.ToList(); }
         }
 
         public IList<DstvHole> Holes
         {
             get { return mHoles; }
-            set { mHoles = value as List<DstvHole>; }
+            set { mHoles = value as List<DstvHole> ?? value?.ToList(); }
         }
 
         public IList<DstvContour> InternalContours
         {
             get { return mInternalContours; }
-            set { mInternalContours = value as List<DstvContour>; }
+            set { mInternalContours = value as List<DstvContour> ?? value?.ToList(); }
         }
 
         public IList<DstvScribeContour> MarkContours
         {
             get { return mMarkContours; }
-            set { mMarkContours = value as List<DstvScribeContour>; }
+            set { mMarkContours = value as List<DstvScribeContour> ?? value?.ToList(); }
         }
 
         public IList<DstvSLPolyLine> SlotLines
         {
             get { return mSlotLines; }
-            set { mSlotLines = value as List<DstvSLPolyLine>; }
+            set { mSlotLines = value as List<DstvSLPolyLine> ?? value?.ToList(); }
         }
 
         public IList<DstvStamp> StampLists
         {
             get { return mStampLists; }
-            set { mStampLists = value as List<DstvStamp>; }
+            set { mStampLists = value as List<DstvStamp> ?? value?.ToList(); }
         }
 
         public List<string> HeaderComments
@@ -209,6 +209,8 @@ namespace TALLENEX.DSTV
             }
             catch (Exception)
             {
+                // The caller learns that the file is missing or incomplete.
+                throw;
             }
             finally
             {
@@ -442,11 +444,9 @@ namespace TALLENEX.DSTV
             else
             {
 
-                // Except works as a set operation under HoleComparer. Duplicates count once, so
-                // two lists of equal length with different duplicate counts can still report no
-                // difference. The query is deferred and is evaluated once by Count() and again by
-                // the foreach.
-                var onlyInFirstHoleList = Holes.Except(objOtherDstv.Holes, new HoleComparer());
+                // ExceptEach strikes off one match under HoleComparer for each hole, so a hole
+                // held twice on one side and once on the other is reported.
+                var onlyInFirstHoleList = ExceptEach(Holes, objOtherDstv.Holes, new HoleComparer());
                 // Both directions are checked, because one side may hold holes the other lacks
                 // even when the counts are equal.
                 if (onlyInFirstHoleList.Count() > 0)
@@ -458,7 +458,7 @@ namespace TALLENEX.DSTV
                         Console.WriteLine("X Value " + item.X.ToString() + "  Y Value  " + item.Y.ToString() + "  Diameter " + item.Diameter.ToString());
                     }
                 }
-                var onlyInSecondHoleList = objOtherDstv.Holes.Except(Holes, new HoleComparer());
+                var onlyInSecondHoleList = ExceptEach(objOtherDstv.Holes, Holes, new HoleComparer());
                 if (onlyInSecondHoleList.Count() > 0)
                 {
                     bAreEqual = false;
@@ -484,7 +484,7 @@ namespace TALLENEX.DSTV
         {
             var bAreEqual = true;
             // Same scheme as the hole comparison, using SiBlockComparer for stamp equality: a
-            // count check first, then a set difference in each direction.
+            // count check first, then a difference in each direction that counts duplicates.
             if (StampLists.Count != otherDstv.StampLists.Count)
             {
                 Console.WriteLine("Number of Stamps are different");
@@ -495,7 +495,7 @@ namespace TALLENEX.DSTV
             else
             {
 
-                var onlyInFirstStampList = StampLists.Except(otherDstv.StampLists, new SiBlockComparer());
+                var onlyInFirstStampList = ExceptEach(StampLists, otherDstv.StampLists, new SiBlockComparer());
                 if (onlyInFirstStampList.Count() > 0)
                 {
                     bAreEqual = false;
@@ -505,7 +505,7 @@ namespace TALLENEX.DSTV
                         Console.WriteLine(item.X.ToString() + "  " + item.Y.ToString() + " " + item.Text);
                     }
                 }
-                var onlyInSecondHoleList = otherDstv.StampLists.Except(StampLists, new SiBlockComparer());
+                var onlyInSecondHoleList = ExceptEach(otherDstv.StampLists, StampLists, new SiBlockComparer());
                 if (onlyInSecondHoleList.Count() > 0)
                 {
                     bAreEqual = false;
@@ -543,7 +543,7 @@ namespace TALLENEX.DSTV
             else
             {
 
-                var onlyInFirstExternalContours = ExternalContours.Except(otherDstvAKBlock.ExternalContours, new ContourComparer());
+                var onlyInFirstExternalContours = ExceptEach(ExternalContours, otherDstvAKBlock.ExternalContours, new ContourComparer());
                 if (onlyInFirstExternalContours.Count() > 0)
                 {
                     Console.WriteLine("External Contours are different");
@@ -554,7 +554,7 @@ namespace TALLENEX.DSTV
                         PrintContour(item);
                     }
                 }
-                var onlyInSecondExternalContours = otherDstvAKBlock.ExternalContours.Except(ExternalContours, new ContourComparer());
+                var onlyInSecondExternalContours = ExceptEach(otherDstvAKBlock.ExternalContours, ExternalContours, new ContourComparer());
                 if (onlyInSecondExternalContours.Count() > 0)
                 {
                     Console.WriteLine("External Contours are different");
@@ -576,7 +576,7 @@ namespace TALLENEX.DSTV
             else
             {
 
-                var onlyInFirstInternalContours = InternalContours.Except(otherDstvAKBlock.InternalContours, new ContourComparer());
+                var onlyInFirstInternalContours = ExceptEach(InternalContours, otherDstvAKBlock.InternalContours, new ContourComparer());
                 if (onlyInFirstInternalContours.Count() > 0)
                 {
                     Console.WriteLine("Internal Contours are different");
@@ -587,7 +587,7 @@ namespace TALLENEX.DSTV
                         PrintContour(item);
                     }
                 }
-                var onlyInSecondInternalContours = otherDstvAKBlock.InternalContours.Except(InternalContours, new ContourComparer());
+                var onlyInSecondInternalContours = ExceptEach(otherDstvAKBlock.InternalContours, InternalContours, new ContourComparer());
                 if (onlyInSecondInternalContours.Count() > 0)
                 {
                     Console.WriteLine("Internal Contours are different");
@@ -616,7 +616,7 @@ namespace TALLENEX.DSTV
         {
             var bAreEqual = true;
             // Scribe contours are compared with KoComparer, under the same
-            // count-then-set-difference scheme.
+            // count-then-difference scheme.
             if (MarkContours.Count != otherDstv.MarkContours.Count)
             {
                 Console.WriteLine("Number of Mark Contours are different");
@@ -627,7 +627,7 @@ namespace TALLENEX.DSTV
             else
             {
 
-                var onlyInFirstMarkContours = MarkContours.Except(otherDstv.MarkContours, new KoComparer());
+                var onlyInFirstMarkContours = ExceptEach(MarkContours, otherDstv.MarkContours, new KoComparer());
                 if (onlyInFirstMarkContours.Count() > 0)
                 {
                     Console.WriteLine("Mark Contours are different");
@@ -638,7 +638,7 @@ namespace TALLENEX.DSTV
                         PrintMarkContour(item);
                     }
                 }
-                var onlyInSecondMarkContours = otherDstv.MarkContours.Except(MarkContours, new KoComparer());
+                var onlyInSecondMarkContours = ExceptEach(otherDstv.MarkContours, MarkContours, new KoComparer());
                 if (onlyInSecondMarkContours.Count() > 0)
                 {
                     Console.WriteLine("Mark Contours are different");
@@ -651,6 +651,30 @@ namespace TALLENEX.DSTV
                 }
             }
             return bAreEqual;
+        }
+
+        /// <summary>   The items of the first list that the second lacks. Each item strikes off one
+        ///             match of its own, so duplicates count as often as they occur.</summary>
+        ///
+        /// <param name="first">    The first list. </param>
+        /// <param name="second">   The second list. </param>
+        /// <param name="comparer"> The comparer. </param>
+        ///
+        /// <returns>   The unmatched items of the first list. </returns>
+
+        private static List<T> ExceptEach<T>(IEnumerable<T> first, IEnumerable<T> second, IEqualityComparer<T> comparer)
+        {
+            var unmatched = new List<T>(second);
+            var onlyInFirst = new List<T>();
+            foreach (var item in first)
+            {
+                var index = unmatched.FindIndex(other => comparer.Equals(item, other));
+                if (index < 0)
+                    onlyInFirst.Add(item);
+                else
+                    unmatched.RemoveAt(index);
+            }
+            return onlyInFirst;
         }
 
         /// <summary>   Prints a contour's face, then each point in the compare methods' wording.</summary>

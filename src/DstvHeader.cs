@@ -347,6 +347,10 @@ namespace TALLENEX.DSTV
             {
                 isIdentical = false;
             }
+            if (Math.Abs(ProfileWidth - objectToCompareWith.ProfileWidth) > CSTolerance)
+            {
+                isIdentical = false;
+            }
             if (Math.Abs(FlangeWidth - objectToCompareWith.FlangeWidth) > CSTolerance)
             {
                 isIdentical = false;
@@ -457,14 +461,16 @@ namespace TALLENEX.DSTV
             }
             else if (lengthOption == LengthOutput.EXTENDEDLENGTH)
             {
-                lengthInfo.Append("  " + Format.DblToString(SawLength, 9, ' '));
+                // An unset saw length writes the actual length.
+                lengthInfo.Append("  " + Format.DblToString(mSawLength ?? Length, 9, ' '));
             }
             else if (lengthOption == LengthOutput.BOTHLENGTHS)
             {
                 lengthInfo.Append("  " + Format.DblToString(Length, 9, ' '));
-                // Both lengths are written only when they differ by more than 1; for example 6000
-                // and 6000.5 give one length, while 6000 and 6010 give "6000,6010".
-                if (Math.Abs(Length - SawLength) > 1)
+                // Both lengths are written only when a saw length is set and they differ by more
+                // than 1; for example 6000 and 6000.5 give one length, while 6000 and 6010 give
+                // "6000,6010".
+                if (mSawLength != null && Math.Abs(Length - SawLength) > 1)
                 {
                     lengthInfo.Append("," + Format.DblToString(SawLength, 9, ' '));
                 }

@@ -170,9 +170,10 @@ namespace TALLENEX.DSTV
             else if (TypeOfHole == HoleType.Countersunk)
             {
                 holeOutput.Append(Format.DblToString(Depth, 6, ' '));
-                // Countersunk holes reuse the slot columns with a blank marker, putting the
-                // countersink angle in place of the slot angle.
-                string slotData = " " + Format.DblToString(SlotWidth, 7, ' ') + Format.DblToString(SlotHeight, 7, ' ') +
+                // Countersunk holes reuse the slot columns with a blank marker, putting the head
+                // diameter in place of the slot width and the countersink angle in place of the
+                // slot angle.
+                string slotData = " " + Format.DblToString(HeadDiameter, 7, ' ') + Format.DblToString(SlotHeight, 7, ' ') +
                                   Format.DblToString(CounterSunkAngle, 7, ' ');
                 holeOutput.Append(slotData);
             }

@@ -70,9 +70,9 @@ namespace TALLENEX.DSTV
 
         public override int GetHashCode()
         {
-            // Only the whole-number part of X feeds the hash, so points within tolerance across an
-            // integer boundary can hash differently.
-            return unchecked(13 * 397) ^ (int)X;
+            // Only the face feeds the hash, as coordinates equal within tolerance can round to
+            // different numbers; points that Equals matches always hash alike.
+            return unchecked(13 * 397) ^ (int)Face;
         }
 
         /// <summary>

@@ -41,7 +41,7 @@ namespace TALLENEX.DSTV.Tests
             part.Holes.Add(new DstvHole { Face = Face.Web, X = 30, Y = 40, TypeOfHole = DstvHole.HoleType.Mark });
             part.Holes.Add(new DstvHole { Face = Face.TopFlange, X = 50, Y = 5, Diameter = 18, DimensionReference = DimensionReference.Origin });
             part.Holes.Add(new DstvHole { Face = Face.Web, X = 60, Y = 70, Diameter = 18, IsASlot = true, SlotWidth = 40, SlotHeight = 10, Angle = 90 });
-            part.Holes.Add(new DstvHole { Face = Face.Web, X = 80, Y = 70, Diameter = 14, TypeOfHole = DstvHole.HoleType.Countersunk, Depth = 10, CounterSunkAngle = 90 });
+            part.Holes.Add(new DstvHole { Face = Face.Web, X = 80, Y = 70, Diameter = 14, TypeOfHole = DstvHole.HoleType.Countersunk, Depth = 10, HeadDiameter = 28, CounterSunkAngle = 90 });
             part.Holes.Add(new DstvHole { Face = Face.Web, X = 90, Y = 70, Diameter = 12, TypeOfHole = DstvHole.HoleType.BlindHole, Depth = 5 });
             DstvCommentBlock holeGroup = new DstvCommentBlock { TypeOfBlock = DstvCommentBlock.BlockType.VerticalHoleGroup };
             holeGroup.ItemsInBlock.Add(grouped);
@@ -132,7 +132,7 @@ End VerticalHoleGroup
 
 BO
   v    60.00     70.00  18.00  0.00l  40.00  10.00  90.00
-  v    80.00     70.00s 14.00 10.00    0.00   0.00  90.00
+  v    80.00     70.00s 14.00 10.00   28.00   0.00  90.00
   v    90.00     70.00  12.00  5.00
 BO
   v    30.00     40.00m  0.00
@@ -178,16 +178,21 @@ EN".Split('\n'), lines);
         }
 
         [Theory]
-        [InlineData(LengthOutput.ACTUALLENGTH, 6010, "    6000.00")]
-        [InlineData(LengthOutput.EXTENDEDLENGTH, 6010, "    6010.00")]
-        [InlineData(LengthOutput.BOTHLENGTHS, 6010, "    6000.00,  6010.00")]
+        [InlineData(LengthOutput.ACTUALLENGTH, 6010.0, "    6000.00")]
+        [InlineData(LengthOutput.EXTENDEDLENGTH, 6010.0, "    6010.00")]
+        [InlineData(LengthOutput.BOTHLENGTHS, 6010.0, "    6000.00,  6010.00")]
         [InlineData(LengthOutput.BOTHLENGTHS, 6000.5, "    6000.00")]
-        public void WritesTheLengthsTheOptionAsksFor(LengthOutput lengthOption, double sawLength, string lengthLine)
+        [InlineData(LengthOutput.BOTHLENGTHS, null, "    6000.00")]
+        [InlineData(LengthOutput.EXTENDEDLENGTH, null, "    6000.00")]
+        public void WritesTheLengthsTheOptionAsksFor(LengthOutput lengthOption, double? sawLength, string lengthLine)
         {
             DstvData part = new DstvData();
             part.Header.Quantity = 1;
             part.Header.Length = 6000;
-            part.Header.SawLength = sawLength;
+            if (sawLength != null)
+            {
+                part.Header.SawLength = sawLength.Value;
+            }
 
             Assert.Equal(lengthLine, WriteLines(part, lengthOption)[9]);
         }
@@ -211,6 +216,8 @@ EN".Split('\n'), lines);
             }
 
             Assert.Equal("EN", File.ReadAllLines(Path.Combine(folder, "part.nc"))[^1]);
+            // a folder that cannot be made, under a file, fails the write instead of passing silently
+            Assert.ThrowsAny<IOException>(() => new DstvData().Write(Path.Combine(folder, "part.nc", "part.nc"), true, false, LengthOutput.BOTHLENGTHS, 2, "1"));
         }
 
         [Fact]
