@@ -222,7 +222,7 @@ namespace TALLENEX.DSTV
 		/// </summary>
 		public bool HasProfileFeaturesCheckBevels(double dstvWebStartMitre, double dstvWebEndMitre, double dstvFlangeStartMitre, double dstvFlangeEndMitre)
 		{
-			DstvContourPoint point = ContourPoints.Cast<DstvContourPoint>().Where(currentPoint => (currentPoint.Notch != DstvUtility.NotchType.None)).FirstOrDefault();
+			DstvContourPoint point = ContourPoints.Where(currentPoint => (currentPoint.Notch != DstvUtility.NotchType.None)).FirstOrDefault();
 
 			if (point != null)
 			{
@@ -230,7 +230,7 @@ namespace TALLENEX.DSTV
 			}
 
 
-			point = ContourPoints.Cast<DstvContourPoint>().Where(currentPoint => (currentPoint.HasWeldPrep())).FirstOrDefault();
+			point = ContourPoints.Where(currentPoint => (currentPoint.HasWeldPrep())).FirstOrDefault();
 			if (point == null)
 			{
 				return false;
@@ -584,9 +584,9 @@ namespace TALLENEX.DSTV
 		/// </summary>
 		public Cell ExtractCellForCircularCell()
 		{
-			DstvContourPoint p0 = ContourPoints[0] as DstvContourPoint;
-			DstvContourPoint p1 = ContourPoints[1] as DstvContourPoint;
-			DstvContourPoint p2 = ContourPoints[2] as DstvContourPoint;
+			DstvContourPoint p0 = ContourPoints[0];
+			DstvContourPoint p1 = ContourPoints[1];
+			DstvContourPoint p2 = ContourPoints[2];
 
 			if (Math.Abs(p0.X - p2.X) > TOLD3 || Math.Abs(p0.Y - p2.Y) > TOLD3)
 			{
@@ -629,10 +629,9 @@ namespace TALLENEX.DSTV
 			if (count == 3)
 			{
 
-				int index = 0;
 				// The left end cell assumes point 0 lies on the circle's left edge, so its centre
 				// is one radius further along X.
-				Cell newcell = CreateCellFromElonglatedLeftEnd(this, index);
+				Cell newcell = CreateCellFromElonglatedLeftEnd(this, 0);
 				cells.Add(newcell);
 
 				// Contains a negative point - elongated hole
@@ -650,7 +649,7 @@ namespace TALLENEX.DSTV
 		private Cell CreateCellFromElonglatedLeftEnd(DstvContour currentInnerContour, int index)
 		{
 			// Point on circle that is ON the contour
-			DstvContourPoint newPoint = currentInnerContour.ContourPoints[index] as DstvContourPoint;
+			DstvContourPoint newPoint = currentInnerContour.ContourPoints[index];
 
 			// Project the point by the radius in the x axis, back to the centre
 			double radius = Math.Abs(newPoint.Radius);
@@ -663,9 +662,9 @@ namespace TALLENEX.DSTV
 		/// </summary>
 		private Cell CreateCellFromElonglatedRightEnd(DstvContour currentInnerContour, int index)
 		{
-			DstvContourPoint p0 = currentInnerContour.ContourPoints[index] as DstvContourPoint;
-			DstvContourPoint p1 = currentInnerContour.ContourPoints[index + 1] as DstvContourPoint;
-			DstvContourPoint p2 = currentInnerContour.ContourPoints[index + 2] as DstvContourPoint;
+			DstvContourPoint p0 = currentInnerContour.ContourPoints[index];
+			DstvContourPoint p1 = currentInnerContour.ContourPoints[index + 1];
+			DstvContourPoint p2 = currentInnerContour.ContourPoints[index + 2];
 
 			DstvContourPoint pEnd;
 			if (Math.Abs(p0.X - p1.X) < TOLD3)

@@ -249,9 +249,8 @@ namespace TALLENEX.DSTV
                             var holeList = new List<DstvHole>();
                             foreach (var commentItem in item.ItemsInBlock)
                             {
-                                if (commentItem is DstvHole)
+                                if (commentItem is DstvHole hole)
                                 {
-                                    var hole = commentItem as DstvHole;
                                     holeList.Add(hole);
                                     // The hole is removed by the list's default equality. A hole
                                     // placed in two blocks is written once for each block, but it
@@ -363,20 +362,19 @@ namespace TALLENEX.DSTV
                 {
                     if (comment.ItemsInBlock.Count > 0)
                     {
-                        var writeBlock = comment.WriteBlockBounds(streamOutputFile, DstvCommentBlock.Boundary.Begin);
-                        if (writeBlock)
+                        if (comment.WriteBlockBounds(streamOutputFile, DstvCommentBlock.Boundary.Begin))
                         {
                             var scribeList = new List<DstvScribeContour>();
                             var stampList = new List<DstvStamp>();
                             foreach (var item in comment.ItemsInBlock)
                             {
-                                if (item is DstvScribeContour)
+                                if (item is DstvScribeContour scribe)
                                 {
-                                    scribeList.Add(item as DstvScribeContour);
+                                    scribeList.Add(scribe);
                                 }
-                                else if (item is DstvStamp)
+                                else if (item is DstvStamp stamp)
                                 {
-                                    stampList.Add(item as DstvStamp);
+                                    stampList.Add(stamp);
                                 }
                             }
                             // Within a block, all stamps come under a single "SI" line and are
@@ -891,33 +889,23 @@ namespace TALLENEX.DSTV
                 case DstvUtility.Shape.M:
                     // The Bottom and Top faces span the profile height, while the OS and NS faces
                     // span the flange width. All of them run the full part length.
-                    var botContour = CreateFace(Face.Bottom, Header.ProfileHeight, Header.Length);
-                    ExternalContours.Add(botContour);
-                    var topContour = CreateFace(Face.Top, Header.ProfileHeight, Header.Length);
-                    ExternalContours.Add(topContour);
-                    var osContour = CreateFace(Face.OS, Header.FlangeWidth, Header.Length);
-                    ExternalContours.Add(osContour);
-                    var nsContour = CreateFace(Face.NS, Header.FlangeWidth, Header.Length);
-                    ExternalContours.Add(nsContour);
+                    ExternalContours.Add(CreateFace(Face.Bottom, Header.ProfileHeight, Header.Length));
+                    ExternalContours.Add(CreateFace(Face.Top, Header.ProfileHeight, Header.Length));
+                    ExternalContours.Add(CreateFace(Face.OS, Header.FlangeWidth, Header.Length));
+                    ExternalContours.Add(CreateFace(Face.NS, Header.FlangeWidth, Header.Length));
                     break;
                 case DstvUtility.Shape.U:
-                    topContour = CreateFace(Face.Top, Header.ProfileHeight, Header.Length);
-                    ExternalContours.Add(topContour);
-                    osContour = CreateFace(Face.OS, Header.FlangeWidth, Header.Length);
-                    ExternalContours.Add(osContour);
-                    nsContour = CreateFace(Face.NS, Header.FlangeWidth, Header.Length);
-                    ExternalContours.Add(nsContour);
+                    ExternalContours.Add(CreateFace(Face.Top, Header.ProfileHeight, Header.Length));
+                    ExternalContours.Add(CreateFace(Face.OS, Header.FlangeWidth, Header.Length));
+                    ExternalContours.Add(CreateFace(Face.NS, Header.FlangeWidth, Header.Length));
                     break;
                 case DstvUtility.Shape.L:
                 case DstvUtility.Shape.T:
-                    topContour = CreateFace(Face.Top, Header.ProfileHeight, Header.Length);
-                    ExternalContours.Add(topContour);
-                    nsContour = CreateFace(Face.NS, Header.FlangeWidth, Header.Length);
-                    ExternalContours.Add(nsContour);
+                    ExternalContours.Add(CreateFace(Face.Top, Header.ProfileHeight, Header.Length));
+                    ExternalContours.Add(CreateFace(Face.NS, Header.FlangeWidth, Header.Length));
                     break;
                 case DstvUtility.Shape.B:
-                    botContour = CreateFace(Face.Bottom, Header.ProfileHeight, Header.Length);
-                    ExternalContours.Add(botContour);
+                    ExternalContours.Add(CreateFace(Face.Bottom, Header.ProfileHeight, Header.Length));
                     break;
             }
         }
@@ -940,14 +928,10 @@ namespace TALLENEX.DSTV
             // The rectangle goes (0,0) → (0,h) → (L,h) → (L,0) and back to (0,0). For a length of
             // 6000 and a height of 300 that gives five points, with the last one closing the
             // outline on the start.
-            var startPoint = new DstvContourPoint { X = 0.0, Y = 0.0, Face = face };
-            contour.ContourPoints.Add(startPoint);
-            var secondPoint = new DstvContourPoint { X = 0.0, Y = height, Face = face };
-            contour.ContourPoints.Add(secondPoint);
-            var thirdPoint = new DstvContourPoint { X = length, Y = height, Face = face };
-            contour.ContourPoints.Add(thirdPoint);
-            var fourthPoint = new DstvContourPoint { X = length, Y = 0.0, Face = face };
-            contour.ContourPoints.Add(fourthPoint);
+            contour.ContourPoints.Add(new DstvContourPoint { X = 0.0, Y = 0.0, Face = face });
+            contour.ContourPoints.Add(new DstvContourPoint { X = 0.0, Y = height, Face = face });
+            contour.ContourPoints.Add(new DstvContourPoint { X = length, Y = height, Face = face });
+            contour.ContourPoints.Add(new DstvContourPoint { X = length, Y = 0.0, Face = face });
             // A point of its own closes the contour on the start, so Translate and
             // RotateAboutAPoint move each point once.
             contour.ContourPoints.Add(new DstvContourPoint { X = 0.0, Y = 0.0, Face = face });

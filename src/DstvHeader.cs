@@ -450,8 +450,7 @@ namespace TALLENEX.DSTV
             // described for the field.
             outputStream.WriteLine("  " + Format.IntToString(Quantity, 6, ' '));
             outputStream.WriteLine("  " + ProfileName);
-            string shape = Shape.ToString();
-            outputStream.WriteLine("  " + shape);
+            outputStream.WriteLine("  " + Shape);
 
             // actual length
             StringBuilder lengthInfo = new StringBuilder();
