@@ -41,27 +41,27 @@ namespace TALLENEX.DSTV
                 return false;
             for (int j = 0; j < x.ContourPoints.Count; j++)
             {
-                DstvContourPoint oA = x.ContourPoints[j];
-                DstvContourPoint oS = y.ContourPoints[j];
+                DstvContourPoint firstPoint = x.ContourPoints[j];
+                DstvContourPoint secondPoint = y.ContourPoints[j];
 
                 // A tolerance of 0.001 lets values that differ only by rounding, such as 12.3456
                 // and 12.3459, still match.
-                if (Math.Abs(oA.X - oS.X) > 0.001)
+                if (Math.Abs(firstPoint.X - secondPoint.X) > 0.001)
                     return false;
-                if (Math.Abs(oA.Y - oS.Y) > 0.001)
+                if (Math.Abs(firstPoint.Y - secondPoint.Y) > 0.001)
                     return false;
-                if (Math.Abs(oA.Radius - oS.Radius) > 0.001)
+                if (Math.Abs(firstPoint.Radius - secondPoint.Radius) > 0.001)
                     return false;
                 // Notch is compared exactly because it is a code rather than a measurement.
-                if (oA.Notch != oS.Notch)
+                if (firstPoint.Notch != secondPoint.Notch)
                     return false;
-                if (Math.Abs(oA.WeldPrepAngle1 - oS.WeldPrepAngle1) > 0.001)
+                if (Math.Abs(firstPoint.WeldPrepAngle1 - secondPoint.WeldPrepAngle1) > 0.001)
                     return false;
-                if (Math.Abs(oA.WeldPrepAngle2 - oS.WeldPrepAngle2) > 0.001)
+                if (Math.Abs(firstPoint.WeldPrepAngle2 - secondPoint.WeldPrepAngle2) > 0.001)
                     return false;
-                if (Math.Abs(oA.WeldPrepHeight1 - oS.WeldPrepHeight1) > 0.001)
+                if (Math.Abs(firstPoint.WeldPrepHeight1 - secondPoint.WeldPrepHeight1) > 0.001)
                     return false;
-                if (Math.Abs(oA.WeldPrepHeight2 - oS.WeldPrepHeight2) > 0.001)
+                if (Math.Abs(firstPoint.WeldPrepHeight2 - secondPoint.WeldPrepHeight2) > 0.001)
                     return false;
             }
             return true;
@@ -70,11 +70,11 @@ namespace TALLENEX.DSTV
         /// <summary>
         /// returns the hashcode as one for any non-null contour.
         /// </summary>
-        /// <param name="product"></param>
+        /// <param name="contour"></param>
         /// <returns></returns>
-        public int GetHashCode(DstvContour product)
+        public int GetHashCode(DstvContour contour)
         {
-            if (product == null)
+            if (contour == null)
                 return 0;
             else
                 return 1; //  if all can return same, then it should work.

@@ -470,9 +470,9 @@ namespace TALLENEX.DSTV
             return returnValue;
         }
 
-        private void AppendVersionNumber(ref string toString)
+        private void AppendVersionNumber(ref string token)
         {
-            toString += " V" + VERSION.ToString() + " ";
+            token += " V" + VERSION.ToString() + " ";
         }
 
         /// <summary>

@@ -39,8 +39,8 @@ namespace TALLENEX.DSTV
         public const string KOBLOCKNAME = "KO";
         public const string SIBLOCKNAME = "SI";
         public const string SLBLOCKNAME = "SL";
-        public const string PUBLOCK = "PU"; // punch scribe block
-        public const string KABLOCK = "KA";  // powder scribe block
+        public const string PUBLOCK = "PU"; // powder scribe block
+        public const string KABLOCK = "KA";  // bend block
 
     }
 }

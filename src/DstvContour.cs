@@ -115,15 +115,15 @@ namespace TALLENEX.DSTV
 			EnumUtility.GetEnumDescription(TypeOfContour, out contourType);
 			streamOutputFile.WriteLine(contourType);
 
-			for (int contourLoop1 = 0; contourLoop1 < ContourPoints.Count; contourLoop1++)
+			for (int pointIndex = 0; pointIndex < ContourPoints.Count; pointIndex++)
 			{
-				DstvContourPoint point = ContourPoints[contourLoop1];
-				string firstContourPoint;
+				DstvContourPoint point = ContourPoints[pointIndex];
+				string faceWord;
 				string dimensionWord;
-				if (contourLoop1 == 0)
+				if (pointIndex == 0)
 				{
 					
-					EnumUtility.GetEnumDescription(point.Face, out firstContourPoint);
+					EnumUtility.GetEnumDescription(point.Face, out faceWord);
 					
 					EnumUtility.GetEnumDescription(point.DimensionReference, out dimensionWord);
 
@@ -131,13 +131,13 @@ namespace TALLENEX.DSTV
 				else
 				{
 					dimensionWord = " ";
-					firstContourPoint = " ";
+					faceWord = " ";
 				}
 
 				
 				// Only the first point carries its face and dimension reference text; later points
 				// pad those columns with a single space.
-				StringBuilder output = new StringBuilder("  " + firstContourPoint +
+				StringBuilder output = new StringBuilder("  " + faceWord +
 					Format.DblToString(point.X, 9, ' ', 2) +
 					dimensionWord +
 					Format.DblToString(point.Y, 9, ' ', 2));
@@ -146,7 +146,7 @@ namespace TALLENEX.DSTV
 				EnumUtility.GetEnumDescription(point.Notch, out notch);
 				output.Append(notch);
 				// The last point closes the contour, so its radius is always written as zero.
-				if (contourLoop1 < ContourPoints.Count - 1)
+				if (pointIndex < ContourPoints.Count - 1)
 				{
 					output.Append(Format.DblToString(point.Radius, 9, ' ', 2));
 				}
@@ -305,8 +305,8 @@ namespace TALLENEX.DSTV
 			// NOTE - this is operating on a copy of the original points!
 			newContour = (DstvContour)this.Clone();
 
-			double xintersection;
-			double minY, maxY;
+			double yintersection;
+			double segmentMinX, segmentMaxX;
 
 			Face currentFace = this.Face;
 			DimensionReference dimRef = ContourPoints[0].DimensionReference;
@@ -345,30 +345,29 @@ namespace TALLENEX.DSTV
 				firstPoint = newContour.ContourPoints[contourIndex];
 				secondPoint = newContour.ContourPoints[contourIndex + 1];
 
-				// Despite the names, minY and maxY hold the segment's smaller and larger X values;
-				// each segment is classified by its X span against xMin and xMax.
-				minY = Math.Min(firstPoint.X, secondPoint.X);
-				maxY = Math.Max(firstPoint.X, secondPoint.X);
+				// Each segment is classified by its X span against xMin and xMax.
+				segmentMinX = Math.Min(firstPoint.X, secondPoint.X);
+				segmentMaxX = Math.Max(firstPoint.X, secondPoint.X);
 
 				int sign = Math.Sign(secondPoint.X - firstPoint.X);
 
 				// Trim scenarios:
-				if (maxY < xMin)
+				if (segmentMaxX < xMin)
 				{
 					// Nothing to do
 					contourIndex++;
 
 				}
-				else if (minY > xMax)
+				else if (segmentMinX > xMax)
 				{
 					// Nothing to do
 					contourIndex++;
 
 				}
-				else if (minY < xMin && maxY <= xMax)
+				else if (segmentMinX < xMin && segmentMaxX <= xMax)
 				{
 					// Need to modify the end point of the cell
-					if (xMin < maxY)
+					if (xMin < segmentMaxX)
 					{
 						// Moving toward decreasing X, the new point at xMin begins the part
 						// outside the range, so its arc radius is dropped; moving forward it
@@ -382,9 +381,9 @@ namespace TALLENEX.DSTV
 							radiusof1 = firstPoint.Radius;
 						}
 
-						xintersection = GetY(xMin, firstPoint, secondPoint);
+						yintersection = GetY(xMin, firstPoint, secondPoint);
 
-						DstvContourPoint contourPoint = new DstvContourPoint(currentFace, xMin, (xintersection), radiusof1, dimRef);
+						DstvContourPoint contourPoint = new DstvContourPoint(currentFace, xMin, yintersection, radiusof1, dimRef);
 						newContour.ContourPoints.Insert(contourIndex + 1, contourPoint);
 						lastindex++;
 						contourIndex += 2;
@@ -394,20 +393,20 @@ namespace TALLENEX.DSTV
 						contourIndex++;
 					}
 				}
-				else if (minY < xMin && maxY > xMax)
+				else if (segmentMinX < xMin && segmentMaxX > xMax)
 				{
 					// Two new points needed to generate a cell between these two current points!
-					xintersection = GetY(xMin, firstPoint, secondPoint);
-					double xintersection1 = GetY(xMax, firstPoint, secondPoint);
+					yintersection = GetY(xMin, firstPoint, secondPoint);
+					double yintersection1 = GetY(xMax, firstPoint, secondPoint);
 
 					// Segment spans both limits. Points are inserted in travel order, and the one
 					// that leaves the range gets radius zero.
 					if (sign == 1)
 					{
-						DstvContourPoint contourPoint = new DstvContourPoint(currentFace, xMin, (xintersection), firstPoint.Radius, dimRef);
+						DstvContourPoint contourPoint = new DstvContourPoint(currentFace, xMin, yintersection, firstPoint.Radius, dimRef);
 						newContour.ContourPoints.Insert(contourIndex + 1, contourPoint);
 
-						DstvContourPoint contourPoint1 = new DstvContourPoint(currentFace, xMax, (xintersection1), firstPoint.Radius, dimRef);
+						DstvContourPoint contourPoint1 = new DstvContourPoint(currentFace, xMax, yintersection1, firstPoint.Radius, dimRef);
 						contourPoint1.Radius = 0;
 						newContour.ContourPoints.Insert(contourIndex + 2, contourPoint1);
 						contourIndex += 3;
@@ -416,10 +415,10 @@ namespace TALLENEX.DSTV
 					}
 					else
 					{
-						DstvContourPoint contourPoint1 = new DstvContourPoint(currentFace, xMax, (xintersection1), firstPoint.Radius, dimRef);
+						DstvContourPoint contourPoint1 = new DstvContourPoint(currentFace, xMax, yintersection1, firstPoint.Radius, dimRef);
 						newContour.ContourPoints.Insert(contourIndex + 1, contourPoint1);
 
-						DstvContourPoint contourPoint = new DstvContourPoint(currentFace, xMin, (xintersection), firstPoint.Radius, dimRef);
+						DstvContourPoint contourPoint = new DstvContourPoint(currentFace, xMin, yintersection, firstPoint.Radius, dimRef);
 						newContour.ContourPoints.Insert(contourIndex + 2, contourPoint);
 						contourPoint.Radius = 0;
 						contourIndex += 3;
@@ -429,18 +428,18 @@ namespace TALLENEX.DSTV
 
 
 				}
-				else if (minY > xMin && maxY < xMax)
+				else if (segmentMinX > xMin && segmentMaxX < xMax)
 				{
 					contourIndex++;
 					// nothing to do
 
 				}
-				else if (minY >= xMin && maxY > xMax)
+				else if (segmentMinX >= xMin && segmentMaxX > xMax)
 				{
 					// Need to modify the start point of the cell
-					if (xMax > minY)
+					if (xMax > segmentMinX)
 					{
-						xintersection = GetY(xMax, firstPoint, secondPoint);
+						yintersection = GetY(xMax, firstPoint, secondPoint);
 						double radius = 0;
 						// Only when travelling toward decreasing X does the new point at xMax
 						// start the kept part, so only then does it carry the arc radius.
@@ -454,7 +453,7 @@ namespace TALLENEX.DSTV
 
 						}
 
-						DstvContourPoint contourPoint = new DstvContourPoint(currentFace, xMax, (xintersection), radius, dimRef);
+						DstvContourPoint contourPoint = new DstvContourPoint(currentFace, xMax, yintersection, radius, dimRef);
 						newContour.ContourPoints.Insert(contourIndex + 1, contourPoint);
 
 

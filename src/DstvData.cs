@@ -131,14 +131,14 @@ namespace TALLENEX.DSTV
         /// <summary>   Compare headers. This assumes the text information is exactly in the same order
         ///             as it is optional in many cases.</summary>
         ///
-        /// <param name="otherDstvHeader">  The other dstv header. </param>
+        /// <param name="otherDstv">        The other dstv data. </param>
         ///
         /// <returns>   True if it succeeds, false if it fails. </returns>
 
-        public bool CompareHeaders(DstvData otherDstvHeader)
+        public bool CompareHeaders(DstvData otherDstv)
         {
             // Delegates entirely to DstvHeader.Equals.
-            return Header.Equals(otherDstvHeader.Header);
+            return Header.Equals(otherDstv.Header);
         }
         /// <summary>   Write dstv data to file.</summary>
         ///
@@ -420,23 +420,23 @@ namespace TALLENEX.DSTV
 
         /// <summary>   This does comparisions between the holes.</summary>
         ///
-        /// <param name="objOtherDstv">     The other dstv header. </param>
+        /// <param name="otherDstv">        The other dstv data. </param>
         /// <param name="fileName1">        Filename of the file 1. </param>
         /// <param name="fileName2">        Filename of the file 2. </param>
         ///
         /// <returns>   True if it succeeds, false if it fails. </returns>
 
-        public bool CompareHoles(DstvData objOtherDstv, string fileName1, string fileName2)
+        public bool CompareHoles(DstvData otherDstv, string fileName1, string fileName2)
         {
             var bAreEqual = true;
             // When the counts differ, only the counts are reported and no item-by-item diff is
             // done. Item differences are listed only when both parts hold the same number of
             // holes.
-            if (Holes.Count != objOtherDstv.Holes.Count)
+            if (Holes.Count != otherDstv.Holes.Count)
             {
                 Console.WriteLine("Number of Holes are different");
                 Console.WriteLine("Number of Holes in File {0} is  {1:D}", fileName1, Holes.Count);
-                Console.WriteLine("Number of Holes in File {0} is  {1:D}", fileName2, objOtherDstv.Holes.Count);
+                Console.WriteLine("Number of Holes in File {0} is  {1:D}", fileName2, otherDstv.Holes.Count);
                 bAreEqual = false;
             }
             else
@@ -444,7 +444,7 @@ namespace TALLENEX.DSTV
 
                 // ExceptEach strikes off one match under HoleComparer for each hole, so a hole
                 // held twice on one side and once on the other is reported.
-                var onlyInFirstHoleList = ExceptEach(Holes, objOtherDstv.Holes, new HoleComparer());
+                var onlyInFirstHoleList = ExceptEach(Holes, otherDstv.Holes, new HoleComparer());
                 // Both directions are checked, because one side may hold holes the other lacks
                 // even when the counts are equal.
                 if (onlyInFirstHoleList.Count() > 0)
@@ -456,7 +456,7 @@ namespace TALLENEX.DSTV
                         Console.WriteLine("X Value " + item.X.ToString() + "  Y Value  " + item.Y.ToString() + "  Diameter " + item.Diameter.ToString());
                     }
                 }
-                var onlyInSecondHoleList = ExceptEach(objOtherDstv.Holes, Holes, new HoleComparer());
+                var onlyInSecondHoleList = ExceptEach(otherDstv.Holes, Holes, new HoleComparer());
                 if (onlyInSecondHoleList.Count() > 0)
                 {
                     bAreEqual = false;
@@ -472,7 +472,7 @@ namespace TALLENEX.DSTV
 
         /// <summary>   This does comparisions between the stamps</summary>
         ///
-        /// <param name="otherDstv">    The other dstv header. </param>
+        /// <param name="otherDstv">        The other dstv data. </param>
         /// <param name="fileName1">    Filename of the file 1. </param>
         /// <param name="fileName2">    Filename of the file 2. </param>
         ///
@@ -503,12 +503,12 @@ namespace TALLENEX.DSTV
                         Console.WriteLine(item.X.ToString() + "  " + item.Y.ToString() + " " + item.Text);
                     }
                 }
-                var onlyInSecondHoleList = ExceptEach(otherDstv.StampLists, StampLists, new SiBlockComparer());
-                if (onlyInSecondHoleList.Count() > 0)
+                var onlyInSecondStampList = ExceptEach(otherDstv.StampLists, StampLists, new SiBlockComparer());
+                if (onlyInSecondStampList.Count() > 0)
                 {
                     bAreEqual = false;
                     Console.WriteLine("The following items exist in {0} but dont exist in {1}", fileName2, fileName1);
-                    foreach (var item in onlyInSecondHoleList)
+                    foreach (var item in onlyInSecondStampList)
                     {
                         Console.WriteLine(item.X.ToString() + "  " + item.Y.ToString() + " " + item.Text);
                     }
@@ -519,29 +519,29 @@ namespace TALLENEX.DSTV
 
         /// <summary>   This does comparision between the AK blocks</summary>
         ///
-        /// <param name="otherDstvAKBlock"> The other dstv header. </param>
+        /// <param name="otherDstv">        The other dstv data. </param>
         /// <param name="fileName1">        Filename of the file 1. </param>
         /// <param name="fileName2">        Filename of the file 2. </param>
         ///
         /// <returns>   True if it succeeds, false if it fails. </returns>
         ///
 
-        public bool CompareAKBlocks(DstvData otherDstvAKBlock, string fileName1, string fileName2)
+        public bool CompareAKBlocks(DstvData otherDstv, string fileName1, string fileName2)
         {
             var bAreEqual = true;
             // External and internal contours are checked independently. A difference in one still
             // lets the other be checked and reported before returning.
-            if (ExternalContours.Count != otherDstvAKBlock.ExternalContours.Count)
+            if (ExternalContours.Count != otherDstv.ExternalContours.Count)
             {
                 Console.WriteLine("Number of External Contours are different");
                 Console.WriteLine("Number of External Contours in File {0} are  {1} ", fileName1, ExternalContours.Count);
-                Console.WriteLine("Number of External Contours File {0} are  {1}", fileName2, otherDstvAKBlock.ExternalContours.Count);
+                Console.WriteLine("Number of External Contours File {0} are  {1}", fileName2, otherDstv.ExternalContours.Count);
                 bAreEqual = false;
             }
             else
             {
 
-                var onlyInFirstExternalContours = ExceptEach(ExternalContours, otherDstvAKBlock.ExternalContours, new ContourComparer());
+                var onlyInFirstExternalContours = ExceptEach(ExternalContours, otherDstv.ExternalContours, new ContourComparer());
                 if (onlyInFirstExternalContours.Count() > 0)
                 {
                     Console.WriteLine("External Contours are different");
@@ -552,7 +552,7 @@ namespace TALLENEX.DSTV
                         PrintContour(item);
                     }
                 }
-                var onlyInSecondExternalContours = ExceptEach(otherDstvAKBlock.ExternalContours, ExternalContours, new ContourComparer());
+                var onlyInSecondExternalContours = ExceptEach(otherDstv.ExternalContours, ExternalContours, new ContourComparer());
                 if (onlyInSecondExternalContours.Count() > 0)
                 {
                     Console.WriteLine("External Contours are different");
@@ -564,17 +564,17 @@ namespace TALLENEX.DSTV
                     }
                 }
             }
-            if (InternalContours.Count != otherDstvAKBlock.InternalContours.Count)
+            if (InternalContours.Count != otherDstv.InternalContours.Count)
             {
                 Console.WriteLine("Number of Internal Contours are different");
                 Console.WriteLine("Number of Internal Contours in File {0} are  {1} ", fileName1, InternalContours.Count);
-                Console.WriteLine("Number of Internal Contours File {0} are  {1}", fileName2, otherDstvAKBlock.InternalContours.Count);
+                Console.WriteLine("Number of Internal Contours File {0} are  {1}", fileName2, otherDstv.InternalContours.Count);
                 bAreEqual = false;
             }
             else
             {
 
-                var onlyInFirstInternalContours = ExceptEach(InternalContours, otherDstvAKBlock.InternalContours, new ContourComparer());
+                var onlyInFirstInternalContours = ExceptEach(InternalContours, otherDstv.InternalContours, new ContourComparer());
                 if (onlyInFirstInternalContours.Count() > 0)
                 {
                     Console.WriteLine("Internal Contours are different");
@@ -585,7 +585,7 @@ namespace TALLENEX.DSTV
                         PrintContour(item);
                     }
                 }
-                var onlyInSecondInternalContours = ExceptEach(otherDstvAKBlock.InternalContours, InternalContours, new ContourComparer());
+                var onlyInSecondInternalContours = ExceptEach(otherDstv.InternalContours, InternalContours, new ContourComparer());
                 if (onlyInSecondInternalContours.Count() > 0)
                 {
                     Console.WriteLine("Internal Contours are different");
@@ -603,7 +603,7 @@ namespace TALLENEX.DSTV
 
         /// <summary>   This does comparison between the KO blocks</summary>
         ///
-        /// <param name="otherDstv">    The other dstv header. </param>
+        /// <param name="otherDstv">        The other dstv data. </param>
         /// <param name="fileName1">    Filename of the file 1. </param>
         /// <param name="fileName2">    Filename of the file 2. </param>
         ///
@@ -703,7 +703,7 @@ namespace TALLENEX.DSTV
 
         /// <summary>   This does comparisions between the header sectioin of two messages.</summary>
         ///
-        /// <param name="otherDstvData"> The other dstv header. </param>
+        /// <param name="otherDstvData"> The other dstv data. </param>
         /// <param name="fileName1">    Filename of the file 1. </param>
         /// <param name="fileName2">    Filename of the file 2. </param>
         ///

@@ -98,9 +98,8 @@ namespace TALLENEX.DSTV
 
         public void Write(StreamWriter streamOutputFile, bool metricOutput)
         {
-            // Punch writes "KO" and powder writes "PU"; the names in DstvConstants pair these
-            // codes the other way.
-            string outputCode = TypeOfMark == MarkType.Punch ? "KO" : "PU";
+            // Punch writes "KO" and powder writes "PU".
+            string outputCode = TypeOfMark == MarkType.Punch ? DstvConstants.KOBLOCKNAME : DstvConstants.PUBLOCK;
 
             streamOutputFile.WriteLine(outputCode);
 

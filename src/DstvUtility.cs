@@ -501,40 +501,40 @@ namespace TALLENEX.DSTV
         {
             bool shapeIdentified = true;
             shapeProfile = DstvUtility.Shape.I; // Standard default: I shape
-            string trimmedUpperRawShape = shapeCode.ToUpper(System.Globalization.CultureInfo.InvariantCulture);
-            if (trimmedUpperRawShape.Equals("I"))
+            string upperShapeCode = shapeCode.ToUpper(System.Globalization.CultureInfo.InvariantCulture);
+            if (upperShapeCode.Equals("I"))
             {
                 shapeProfile = DstvUtility.Shape.I;
             }
-            else if (trimmedUpperRawShape.Equals("B"))
+            else if (upperShapeCode.Equals("B"))
             {
                 shapeProfile = DstvUtility.Shape.B;
             }
-            else if (trimmedUpperRawShape.Equals("L"))
+            else if (upperShapeCode.Equals("L"))
             {
                 shapeProfile = DstvUtility.Shape.L;
             }
-            else if (trimmedUpperRawShape.Equals("U"))
+            else if (upperShapeCode.Equals("U"))
             {
                 shapeProfile = DstvUtility.Shape.U;
             }
-            else if (trimmedUpperRawShape.Equals("RO"))
+            else if (upperShapeCode.Equals("RO"))
             {
                 shapeProfile = DstvUtility.Shape.RO;
             }
-            else if (trimmedUpperRawShape.Equals("RU"))
+            else if (upperShapeCode.Equals("RU"))
             {
                 shapeProfile = DstvUtility.Shape.RU;
             }
-            else if (trimmedUpperRawShape.Equals("M"))
+            else if (upperShapeCode.Equals("M"))
             {
                 shapeProfile = DstvUtility.Shape.M;
             }
-            else if (trimmedUpperRawShape.Equals("C"))
+            else if (upperShapeCode.Equals("C"))
             {
                 shapeProfile = DstvUtility.Shape.C;
             }
-            else if (trimmedUpperRawShape.Equals("T"))
+            else if (upperShapeCode.Equals("T"))
             {
                 shapeProfile = DstvUtility.Shape.T;
             }

@@ -62,9 +62,9 @@ namespace TALLENEX.DSTV
             return true;
         }
 
-        public int GetHashCode(DstvScribeContour product)
+        public int GetHashCode(DstvScribeContour scribeContour)
         {
-            if (product == null)
+            if (scribeContour == null)
             {
                 return 0;
             }

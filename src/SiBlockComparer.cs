@@ -74,9 +74,9 @@ namespace TALLENEX.DSTV
             return true;
         }
 
-        public int GetHashCode(DstvStamp product)
+        public int GetHashCode(DstvStamp stamp)
         {
-            if (product == null)
+            if (stamp == null)
             {
                 return 0;
             }
