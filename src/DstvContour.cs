@@ -24,12 +24,12 @@ namespace TALLENEX.DSTV
 			/// <summary>
 			/// Internal contour
 			/// </summary>
-			[Description("IK")]
+			[Description(DstvConstants.IKBLOCKNAME)]
 			Internal = 0,
 			/// <summary>
 			/// External contour
 			/// </summary>
-			[Description("AK")]
+			[Description(DstvConstants.AKBLOCKNAME)]
 			External
 		};
 
@@ -477,7 +477,7 @@ namespace TALLENEX.DSTV
 			contourIndex = newContour.ContourPoints.Count - 1;
 			while (contourIndex > 0)
 			{
-				if ((Math.Abs(newContour.ContourPoints[contourIndex].X - newContour.ContourPoints[contourIndex - 1].X) < 0.01) && (Math.Abs(newContour.ContourPoints[contourIndex].Y - newContour.ContourPoints[contourIndex - 1].Y) < 0.01))
+				if ((Math.Abs(newContour.ContourPoints[contourIndex].X - newContour.ContourPoints[contourIndex - 1].X) < DstvConstants.SAMEPOINT) && (Math.Abs(newContour.ContourPoints[contourIndex].Y - newContour.ContourPoints[contourIndex - 1].Y) < DstvConstants.SAMEPOINT))
 				{
 					newContour.ContourPoints.RemoveAt(contourIndex);
 					contourIndex--;
@@ -507,7 +507,7 @@ namespace TALLENEX.DSTV
 			if (newContour.ContourPoints.Count > 2)
 			{
 				lastindex = newContour.ContourPoints.Count - 1;
-				if (Math.Abs(newContour.ContourPoints[lastindex].X - newContour.ContourPoints[0].X) > 0.001 || Math.Abs(newContour.ContourPoints[lastindex].Y - newContour.ContourPoints[0].Y) > 0.001)
+				if (Math.Abs(newContour.ContourPoints[lastindex].X - newContour.ContourPoints[0].X) > TOLD3 || Math.Abs(newContour.ContourPoints[lastindex].Y - newContour.ContourPoints[0].Y) > TOLD3)
 				{
 					DstvContourPoint endPoint = new DstvContourPoint(currentFace, newContour.ContourPoints[0].X, newContour.ContourPoints[0].Y, 0.0, dimRef);
 					newContour.ContourPoints.Add(endPoint);
@@ -525,7 +525,7 @@ namespace TALLENEX.DSTV
 		private double GetY(double xValue, DstvContourPoint currentPoint, DstvContourPoint nextPoint)
 		{
 			double yValue = 0;
-			if (Math.Abs(currentPoint.Radius) > 0.01)
+			if (Math.Abs(currentPoint.Radius) > DstvConstants.SAMERADIUS)
 			{
 
 				double xCenter, yCenter;

@@ -133,7 +133,7 @@ namespace TALLENEX.DSTV
 		{
 			// Bevel data also counts heights above 0.1, unlike HasWeldPrep, which checks only the
 			// angles against 0.01.
-			get { return (Math.Abs(WeldPrepAngle1) > 0.01 || Math.Abs(WeldPrepAngle2) > 0.01 || Math.Abs(WeldPrepHeight1) > 0.1 || Math.Abs(WeldPrepHeight2) > 0.1); }
+			get { return (Math.Abs(WeldPrepAngle1) > DstvConstants.SAMEANGLE || Math.Abs(WeldPrepAngle2) > DstvConstants.SAMEANGLE || Math.Abs(WeldPrepHeight1) > DstvConstants.SAMEHEIGHT || Math.Abs(WeldPrepHeight2) > DstvConstants.SAMEHEIGHT); }
 		}
 
 		public bool HasNotch
@@ -144,7 +144,7 @@ namespace TALLENEX.DSTV
 		{
 			// Heights alone do not count as a weld prep here, so Write omits them when both angles
 			// are zero.
-			if (Math.Abs(WeldPrepAngle1) > 0.01 || Math.Abs(WeldPrepAngle2) > 0.01 )
+			if (Math.Abs(WeldPrepAngle1) > DstvConstants.SAMEANGLE || Math.Abs(WeldPrepAngle2) > DstvConstants.SAMEANGLE)
 			{
 				return true;
 			}

@@ -310,7 +310,7 @@ namespace TALLENEX.DSTV
                         {
                             if (writeBo == true)
                             {
-                                streamOutputFile.WriteLine("BO");
+                                streamOutputFile.WriteLine(DstvConstants.HOLEBLOCKNAME);
                                 writeBo = false;
                             }
                             item.Write(streamOutputFile, metricOutput);
@@ -332,7 +332,7 @@ namespace TALLENEX.DSTV
             // share that one line.
             if (BendLines.Count > 0)
             {
-                streamOutputFile.WriteLine("KA");
+                streamOutputFile.WriteLine(DstvConstants.KABLOCK);
                 foreach (var item in BendLines)
                 {
                     item.Write(streamOutputFile, metricOutput);
@@ -382,7 +382,7 @@ namespace TALLENEX.DSTV
                             // the block holds no stamp.
                             if (stampList.Count > 0)
                             {
-                                streamOutputFile.WriteLine("SI");
+                                streamOutputFile.WriteLine(DstvConstants.SIBLOCKNAME);
                                 foreach (var item in stampList)
                                 {
                                     unprocessedStampList.Remove(item);
@@ -405,7 +405,7 @@ namespace TALLENEX.DSTV
             // inside blocks.
             if (unprocessedStampList.Count > 0)
             {
-                streamOutputFile.WriteLine("SI");
+                streamOutputFile.WriteLine(DstvConstants.SIBLOCKNAME);
                 foreach (var item in unprocessedStampList)
                 {
                     item.Write(streamOutputFile, metricOutput);

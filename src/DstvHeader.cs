@@ -30,9 +30,9 @@ namespace TALLENEX.DSTV
         /// </summary>
         public DstvHeader()
         {
-            TextInformation = new string[4];
+            TextInformation = new string[DstvConstants.NUMBEROFCOMMENTLINES];
 
-            for (int loop = 0; loop < 4; ++loop)
+            for (int loop = 0; loop < DstvConstants.NUMBEROFCOMMENTLINES; ++loop)
             {
                 TextInformation[loop] = string.Empty;
             }

@@ -153,35 +153,35 @@ namespace TALLENEX.DSTV
 
             // Base layout: face, X, reference, Y, hole type character, then diameter in six
             // characters.
-            holeOutput.Append("  " + face + Format.DblToString(X, 9, ' ') + coordRef +
-                     Format.DblToString(Y, 9, ' ') + holeType + Format.DblToString(Diameter, 6, ' '));
+            holeOutput.Append("  " + face + Format.DblToString(X, DstvConstants.WIDTHOFCOORDINATEOUTPUT, ' ') + coordRef +
+                     Format.DblToString(Y, DstvConstants.WIDTHOFCOORDINATEOUTPUT, ' ') + holeType + Format.DblToString(Diameter, DstvConstants.WIDTHOFNONCOORDINATEOUTPUT, ' '));
 
             // A slot takes priority over the hole type, so a countersunk slot is written as a
             // slot.
             if (IsASlot)
             {
-                holeOutput.Append(Format.DblToString(Depth, 6, ' '));
+                holeOutput.Append(Format.DblToString(Depth, DstvConstants.WIDTHOFNONCOORDINATEOUTPUT, ' '));
                 // "l" marks slot data, followed by width, height and angle, each in seven
                 // characters.
-                string slotData = "l" + Format.DblToString(SlotWidth, 7, ' ') + Format.DblToString(SlotHeight, 7, ' ') +
-                                  Format.DblToString(Angle, 7, ' ');
+                string slotData = "l" + Format.DblToString(SlotWidth, DstvConstants.WIDTHOFSLOTDATA, ' ') + Format.DblToString(SlotHeight, DstvConstants.WIDTHOFSLOTDATA, ' ') +
+                                  Format.DblToString(Angle, DstvConstants.WIDTHOFSLOTDATA, ' ');
                 holeOutput.Append(slotData);
             }
             else if (TypeOfHole == HoleType.Countersunk)
             {
-                holeOutput.Append(Format.DblToString(Depth, 6, ' '));
+                holeOutput.Append(Format.DblToString(Depth, DstvConstants.WIDTHOFNONCOORDINATEOUTPUT, ' '));
                 // Countersunk holes reuse the slot columns with a blank marker, putting the head
                 // diameter in place of the slot width and the countersink angle in place of the
                 // slot angle.
-                string slotData = " " + Format.DblToString(HeadDiameter, 7, ' ') + Format.DblToString(SlotHeight, 7, ' ') +
-                                  Format.DblToString(CounterSunkAngle, 7, ' ');
+                string slotData = " " + Format.DblToString(HeadDiameter, DstvConstants.WIDTHOFSLOTDATA, ' ') + Format.DblToString(SlotHeight, DstvConstants.WIDTHOFSLOTDATA, ' ') +
+                                  Format.DblToString(CounterSunkAngle, DstvConstants.WIDTHOFSLOTDATA, ' ');
                 holeOutput.Append(slotData);
             }
             else if (TypeOfHole == HoleType.BlindHole)
             {
                 // Only the depth is added for a blind hole; normal, threaded and mark holes end
                 // after the diameter.
-                holeOutput.Append(Format.DblToString(Depth, 6, ' '));
+                holeOutput.Append(Format.DblToString(Depth, DstvConstants.WIDTHOFNONCOORDINATEOUTPUT, ' '));
             }
 
             return true;

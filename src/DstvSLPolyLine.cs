@@ -65,7 +65,7 @@ namespace TALLENEX.DSTV
         {
             // The SL header is written even when there are no points, which produces an empty
             // block.
-            streamOutputFile.WriteLine("SL");
+            streamOutputFile.WriteLine(DstvConstants.SLBLOCKNAME);
 
             foreach (DstvSLPoint point in this.CutPoint)
             {

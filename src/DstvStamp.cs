@@ -71,10 +71,10 @@ namespace TALLENEX.DSTV
 
             // X and Y take eight characters here rather than the nine used for holes, and the
             // reference is always the fixed stamping character.
-            StringBuilder writeString = new StringBuilder("  " + face + " " + Format.DblToString(X, 8, ' ') +
-                                                           DstvConstants.DIMENSIONALREFERENCEFORSTAMPING + Format.DblToString(Y, 8, ' ') + " " +
-                                                           Format.DblToString(TextAngle, 7, ' ') + " " +
-                                                           Format.IntToString(textHeightInt, 3, ' ') + " " + Text);
+            StringBuilder writeString = new StringBuilder("  " + face + " " + Format.DblToString(X, DstvConstants.WIDTHOFPOSITIONINSIBLOCK, ' ') +
+                                                           DstvConstants.DIMENSIONALREFERENCEFORSTAMPING + Format.DblToString(Y, DstvConstants.WIDTHOFPOSITIONINSIBLOCK, ' ') + " " +
+                                                           Format.DblToString(TextAngle, DstvConstants.WIDTHOFANGLEINSIBLOCK, ' ') + " " +
+                                                           Format.IntToString(textHeightInt, DstvConstants.WIDTHFOFTEXTHEIGHT, ' ') + " " + Text);
 
             outputStream.WriteLine(writeString);
 

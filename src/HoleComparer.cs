@@ -34,12 +34,12 @@ namespace TALLENEX.DSTV
                 return false;
             }
 
-            if (Math.Abs(x.X - y.X) > 0.01)
+            if (Math.Abs(x.X - y.X) > DstvConstants.SAMEPOINT)
             {
                 return false;
             }
 
-            if (Math.Abs(x.Y - y.Y) > 0.01)
+            if (Math.Abs(x.Y - y.Y) > DstvConstants.SAMEPOINT)
             {
                 return false;
             }
@@ -81,7 +81,7 @@ namespace TALLENEX.DSTV
                 {
                     return false;
                 }
-                if (Math.Abs(x.Angle - y.Angle) > 0.01)
+                if (Math.Abs(x.Angle - y.Angle) > DstvConstants.SAMEANGLE)
                 {
                     return false;
                 }

@@ -37,15 +37,15 @@ namespace TALLENEX.DSTV
                 var p1 = x.MarkPoint[i];
                 var p2 = y.MarkPoint[i];
 
-                if (Math.Abs(p1.X - p2.X) > 0.01)
+                if (Math.Abs(p1.X - p2.X) > DstvConstants.SAMEPOINT)
                 {
                     return false;
                 }
-                if (Math.Abs(p1.Y - p2.Y) > 0.01)
+                if (Math.Abs(p1.Y - p2.Y) > DstvConstants.SAMEPOINT)
                 {
                     return false;
                 }
-                if (Math.Abs(p1.Radius - p2.Radius) > 0.01)
+                if (Math.Abs(p1.Radius - p2.Radius) > DstvConstants.SAMERADIUS)
                 {
                     return false;
                 }
