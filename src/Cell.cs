@@ -1,6 +1,4 @@
 using TALLENEX.Shared.Geometry;
-using Vector3 = TALLENEX.Shared.Geometry.Vector3;
-using Vector2 = TALLENEX.Shared.Geometry.Vector2;
 
 namespace TALLENEX.DSTV
 {

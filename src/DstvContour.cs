@@ -8,9 +8,6 @@ using TALLENEX.StruCam;
 using System.ComponentModel;
 using TALLENEX.Shared.Geometry;
 
-using Vector2 = TALLENEX.Shared.Geometry.Vector2;
-using Vector3 = TALLENEX.Shared.Geometry.Vector3;
-
 namespace TALLENEX.DSTV
 {
 	/// <summary>
