@@ -472,7 +472,7 @@ namespace TALLENEX.DSTV
 
         /// <summary>   This does comparisions between the stamps</summary>
         ///
-        /// <param name="otherDstv">        The other dstv data. </param>
+        /// <param name="otherDstv">    The other dstv data. </param>
         /// <param name="fileName1">    Filename of the file 1. </param>
         /// <param name="fileName2">    Filename of the file 2. </param>
         ///
@@ -603,7 +603,7 @@ namespace TALLENEX.DSTV
 
         /// <summary>   This does comparison between the KO blocks</summary>
         ///
-        /// <param name="otherDstv">        The other dstv data. </param>
+        /// <param name="otherDstv">    The other dstv data. </param>
         /// <param name="fileName1">    Filename of the file 1. </param>
         /// <param name="fileName2">    Filename of the file 2. </param>
         ///
